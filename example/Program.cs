@@ -22,6 +22,7 @@ public static class Game
     {
         SceneManager.scenes[0] = Build;
         SceneManager.LoadScene(0);
+        Frame.Step(1 / 60f); // the first frame shows before any input is read
     }
 
     public static GameObject Make(float x, float y, string tag = "Untagged")
