@@ -17,8 +17,9 @@ namespace UnityEngine
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
         {
             var d = target - current;
-            float f = maxDistanceDelta / d.magnitude;
-            return d.magnitude <= maxDistanceDelta ? target : new Vector2(current.x + d.x * f, current.y + d.y * f);
+            float length = d.magnitude;
+            float f = maxDistanceDelta / length;
+            return length <= maxDistanceDelta ? target : new Vector2(current.x + d.x * f, current.y + d.y * f);
         }
     }
 
