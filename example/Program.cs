@@ -17,12 +17,13 @@ public static class Game
     public static GameObject player, enemy, cam, menu;
     public static GameObject[] markers;
     public static Text round;
+    const int FramesPerSecond = 60;
 
     public static void Load()
     {
         SceneManager.scenes[0] = Build;
         SceneManager.LoadScene(0);
-        Frame.Step(1 / 60f); // the first frame shows before any input is read
+        Frame.Step(1f / FramesPerSecond); // the first frame shows before any input is read
     }
 
     public static GameObject Make(float x, float y, string tag = "Untagged")
@@ -90,9 +91,9 @@ public static class Game
             case "button":
                 if (menu.activeSelf) typeof(GameManager).GetMethod(w[1]).Invoke(GameManager.Instance, null);
                 break;
-            case "wait": frames = (int)Math.Round(float.Parse(w[1]) * 60); break;
+            case "wait": frames = (int)Math.Round(float.Parse(w[1]) * FramesPerSecond); break;
         }
-        for (int i = 0; i < frames; i++) Frame.Step(1 / 60f);
+        for (int i = 0; i < frames; i++) Frame.Step(1f / FramesPerSecond);
     }
 
     static string P(GameObject o) => $"({o.transform.position.x:0.00}, {o.transform.position.y:0.00}, {o.transform.position.z:0.00})";

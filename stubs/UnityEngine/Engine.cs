@@ -117,8 +117,10 @@ namespace UnityEngine
             return t >= 0 && t <= distance && Inside(ray.origin + ray.direction * t, c, 0);
         }).Select(c => new RaycastHit2D { collider = c }).ToArray();
 
-        static void Both(string message, CircleCollider2D a, CircleCollider2D b, bool collision = false)
+        // A pair with no trigger collides; the others trigger.
+        static void Both(string message, CircleCollider2D a, CircleCollider2D b)
         {
+            bool collision = !a.isTrigger && !b.isTrigger;
             a.gameObject.Send(message, collision ? new Collision2D { gameObject = b.gameObject } : b);
             b.gameObject.Send(message, collision ? new Collision2D { gameObject = a.gameObject } : a);
         }
@@ -134,7 +136,7 @@ namespace UnityEngine
                     var (a, b) = (cs[i], cs[j]);
                     if (a.gameObject == b.gameObject || !Inside(a.transform.position, b, a.radius)) continue;
                     now.Add((a, b));
-                    if (!touching.Contains((a, b))) Both(a.isTrigger || b.isTrigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", a, b, !a.isTrigger && !b.isTrigger);
+                    if (!touching.Contains((a, b))) Both(a.isTrigger || b.isTrigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", a, b);
                 }
             foreach (var (a, b) in touching)
                 if (!now.Contains((a, b)) && a != null && b != null && (a.isTrigger || b.isTrigger)) Both("OnTriggerExit2D", a, b);
