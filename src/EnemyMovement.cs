@@ -15,6 +15,7 @@ public class EnemyMovement : MonoBehaviour {
     private Vector3 spawnPoint;
     private float timerSpeed = 5f;
     private float lastTimestamp;
+    private float startMaxSpeed, startRange;
     private bool returnToSpawn;
     private Animator anim;
 
@@ -25,21 +26,22 @@ public class EnemyMovement : MonoBehaviour {
         // Computed once from the starting maxSpeed. With defaults 4 and 1, speed rises 4 per
         // second and peaks after one second.
         accelRatePerSec = maxSpeed / timeZeroToMax;
+        startMaxSpeed = maxSpeed;
         spawnPoint = this.transform.position;
     }
 
     void Start(){
         col = GetComponent<CircleCollider2D>();
         // Sensing radius restored on exit; entering widens the live radius by rangeUp.
-        baseRange = col.radius;
+        baseRange = startRange = col.radius;
         anim = GetComponent<Animator>();
     }
 	
 	// Update is called once per frame
 	void Update () {
 
-        maxSpeed += GameManager.Instance.round * .5f;
-        baseRange += GameManager.Instance.round * .2f;
+        maxSpeed = startMaxSpeed + GameManager.Instance.round * .5f;
+        baseRange = startRange + GameManager.Instance.round * .2f;
         
         // Chase only while the player is sensed and inside no light.
         if (target != null && GameManager.Instance.playerVisible && !GameManager.Instance.gameOver){

@@ -150,7 +150,8 @@ public class GameTests
         Game.Do("key escape");
         WalkTo(5, 0);
         Assert.Equal("Round: 1", Game.round.text);
-        Assert.True(Em.maxSpeed > 4 && Em.baseRange > 3);
+        Game.Do("wait 1");
+        Assert.Equal((4.5f, 3.2f), (Em.maxSpeed, Em.baseRange));
         WalkTo(0, 5);
         WalkTo(5, 0);
         WalkTo(-5, 0);
@@ -160,6 +161,7 @@ public class GameTests
         WalkTo(-5, 0);
         WalkTo(5, 0);
         Assert.Equal(2, Gm.round);
+        Assert.Equal((5f, 3.4f), (Em.maxSpeed, Em.baseRange));
     }
 
     [Fact]
