@@ -85,23 +85,23 @@ public class EnemyMovement : MonoBehaviour {
 
     }
 
-    void Move(Vector3 targetPostion)
+    void Move(Vector3 targetPosition)
     {
         
         speed += accelRatePerSec * Time.deltaTime;
         speed = Mathf.Min(speed, maxSpeed);
        
-        transform.position = Vector2.MoveTowards(transform.position , targetPostion , speed * Time.deltaTime );          
+        transform.position = Vector2.MoveTowards(transform.position , targetPosition , speed * Time.deltaTime );          
             
         // MoveTowards returns the target itself once within one step, so exact equality works
         // here.
-        if (transform.position == targetPostion)
+        if (transform.position == targetPosition)
         {
             speed = 0;            
         }
 
         anim.SetFloat("Speed", speed);
-        CalculateDirection(targetPostion);
+        CalculateDirection(targetPosition);
     }
 
     void CalculateDirection(Vector3 targetPosition)
