@@ -13,7 +13,7 @@ public class EnemyMovement : MonoBehaviour {
     private float speed;
     private float accelRatePerSec;
     private Vector3 spawnPoint;
-    private float timerSpeed = 5f;
+    private float returnDelay = 5f;
     private float lastTimestamp;
     private float startMaxSpeed, startRange;
     private bool returnToSpawn;
@@ -48,7 +48,7 @@ public class EnemyMovement : MonoBehaviour {
             Move(target.position);
         }
 
-        else if (returnToSpawn && !GameManager.Instance.gameOver && Time.time - lastTimestamp >= timerSpeed){
+        else if (returnToSpawn && !GameManager.Instance.gameOver && Time.time - lastTimestamp >= returnDelay){
             Move(spawnPoint);
         }
 
