@@ -38,10 +38,10 @@ public class PlayerMovement : MonoBehaviour {
         // frames.
         if (Input.GetMouseButtonDown(0) && target != null)
         {            
-            speed = (Mathf.Clamp((speed+=speedUp),minSpeed,maxSpeed));            
+            speed = Mathf.Clamp(speed + speedUp, minSpeed, maxSpeed);            
             anim.SetFloat("Speed", speed);
         } else {
-            speed = Mathf.Clamp((speed -= speedDown), minSpeed, maxSpeed);
+            speed = Mathf.Clamp(speed - speedDown, minSpeed, maxSpeed);
             anim.SetFloat("Speed", speed);            
         }
 
