@@ -96,15 +96,15 @@ public static class Game
         for (int i = 0; i < frames; i++) Frame.Step(1f / FramesPerSecond);
     }
 
-    static string P(GameObject o) => $"({o.transform.position.x:0.00}, {o.transform.position.y:0.00}, {o.transform.position.z:0.00})";
+    static string Position(GameObject o) => $"({o.transform.position.x:0.00}, {o.transform.position.y:0.00}, {o.transform.position.z:0.00})";
 
     public static string Screen()
     {
         var p = player.GetComponent<PlayerMovement>();
         var shown = "";
         for (int i = 0; i < 4; i++) if (markers[i].activeSelf) shown += "ABCD"[i];
-        return $"t={Time.time:0.00} player={P(player)} speed={p.speed} face=({p.moveX}, {p.moveY}) " +
-            $"markers={shown} enemy={P(enemy)} camera={P(cam)} " +
+        return $"t={Time.time:0.00} player={Position(player)} speed={p.speed} face=({p.moveX}, {p.moveY}) " +
+            $"markers={shown} enemy={Position(enemy)} camera={Position(cam)} " +
             $"{round.text} visible={GameManager.Instance.playerVisible} menu={menu.activeSelf} gameOver={GameManager.Instance.gameOver}";
     }
 }
