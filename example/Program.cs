@@ -64,7 +64,7 @@ public static class Game
 
         markers = new GameObject[4];
         float[] xs = { 5, 0, -5, 0 }, ys = { 0, 5, 0, -5 };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < markers.Length; i++)
             Circle(Make(xs[i], ys[i], "Target"), 0.5f, true).AddComponent<SetTarget>().isActive = markers[i] = Make(xs[i], ys[i]);
         Circle(Make(2.5f, 0), 0.5f, true).AddComponent<CheckpointOKScript>();
         Circle(Make(5, 0), 0.5f, true).AddComponent<FinishScript>();
@@ -102,7 +102,7 @@ public static class Game
     {
         var p = player.GetComponent<PlayerMovement>();
         var shown = "";
-        for (int i = 0; i < 4; i++) if (markers[i].activeSelf) shown += "ABCD"[i];
+        for (int i = 0; i < markers.Length; i++) if (markers[i].activeSelf) shown += "ABCD"[i];
         return $"t={Time.time:0.00} player={Position(player)} speed={p.speed} face=({p.moveX}, {p.moveY}) " +
             $"markers={shown} enemy={Position(enemy)} camera={Position(cam)} " +
             $"{round.text} visible={GameManager.Instance.playerVisible} menu={menu.activeSelf} gameOver={GameManager.Instance.gameOver}";
